@@ -16,7 +16,7 @@ public class ArrowKeyMovement : MonoBehaviour {
 	private Rigidbody rb;
 	public bool isPlayer = true;
     public bool isPlayer1 = true;
-	private float autoTimeCount = 0;
+	private float autoTimeCount = 3;
     private Health health;
 
 	// Use this for initialization
@@ -61,7 +61,7 @@ public class ArrowKeyMovement : MonoBehaviour {
 		}else{
 			// autoInput resets autoTimeCount to zero, so a new move is chosen once and then held
 			// for 3 seconds.
-			if(autoTimeCount < 3){
+			if(autoTimeCount >= 3){
 				Debug.Log (rb.velocity);
 				Vector2 moveVector = autoInput();
 				Debug.Log (moveVector);
@@ -96,8 +96,7 @@ public class ArrowKeyMovement : MonoBehaviour {
 		}
 		Debug.Log (new Vector2(hor, ver));
 		updateFaceDir (hor, ver);
-		// The random direction only changes facing; the returned velocity is always to the right.
-		return new Vector2 (1f, 0f);
+		return new Vector2 (hor, ver);
 	}
 
 	// Prcessing All the Button Input

@@ -353,8 +353,8 @@ public class GameManager : MonoBehaviour
 
             // restore
             currentSelectedIdx = currentWeaponIdx;
-            // Reopening the menu puts the frame on the equipped weapon; with currentWeaponIdx
-            // still -1 this indexes weaponImages[-1].
+            // Reopening the menu puts the frame on the equipped weapon; with nothing equipped in B
+            // (-1) no frame is shown.
             setSelectFrame(currentSelectedIdx);
 
 
@@ -409,7 +409,7 @@ public class GameManager : MonoBehaviour
         }
 
         // select weapon by pressing Z
-        if (gameWeaponSelecting && Input.GetKeyUp("z"))
+        if (gameWeaponSelecting && Input.GetKeyUp("z") && currentSelectedIdx >= 0)
         {
             // Z equips from player 1's inventory only; player 2 has no menu.
             currentWeapon.sprite = weaponImages[currentSelectedIdx].sprite;
@@ -483,7 +483,10 @@ public class GameManager : MonoBehaviour
         {
             weaponImages[i].transform.Find("frame").gameObject.SetActive(false);
         }
-        weaponImages[idx].transform.Find("frame").gameObject.SetActive(true);
+        if (idx >= 0)
+        {
+            weaponImages[idx].transform.Find("frame").gameObject.SetActive(true);
+        }
     }
 
     int modFunction(int a, int b)

@@ -49,7 +49,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool prefab;
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         public string tag = "Untagged";
         public Transform transform { get; internal set; }
 
