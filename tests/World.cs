@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,4 +37,8 @@ public static class World
         });
         return link;
     }
+
+    public static GameObject[] All(string name) { return Host.Objects().Where(o => o.name == name).ToArray(); }
+
+    public static GameObject One(string name) { return All(name).SingleOrDefault(); }
 }

@@ -74,6 +74,9 @@ namespace UnityEngine
             Time.timeScale = 1f;
         }
 
+        // The scene's objects, for a run to look at.
+        public static GameObject[] Objects() { return objects.Where(o => !o.prefab).ToArray(); }
+
         public static void AddScene(string name, Action builder) { scenes[name] = builder; }
 
         // Loads a registered scene now: the objects of the one before go, then its builder runs.
