@@ -52,16 +52,11 @@ namespace UnityEngine
         // Empties the world: every object goes, time starts again at 0.
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-            {
-                DestroyTree(go);
-            }
-            objects.Clear();
+            DestroyAll();
             coroutines.Clear();
             timers.Clear();
             doomed.Clear();
             scenes.Clear();
-            contacts.Clear();
             sounds.Clear();
             errors.Clear();
             Input.held.Clear();
@@ -74,6 +69,18 @@ namespace UnityEngine
             Time.timeScale = 1f;
         }
 
+        static void DestroyAll()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                DestroyTree(go);
+            }
+            contacts.Clear();
+        }
+
+        // Objects in the scene and active, the ones that get messages and physics.
+        static GameObject[] Live() { return objects.Where(o => !o.prefab && o.activeInHierarchy).ToArray(); }
+
         // The scene's objects, for a run to look at.
         public static GameObject[] Objects() { return objects.Where(o => !o.prefab).ToArray(); }
 
@@ -83,11 +90,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             pendingScene = null;
-            foreach (GameObject go in objects.ToArray())
-            {
-                DestroyTree(go);
-            }
-            contacts.Clear();
+            DestroyAll();
             activeScene = name;
             Build(scenes[name]);
         }
@@ -191,8 +194,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Scripts()
         {
-            return objects.Where(go => !go.prefab && go.activeInHierarchy)
-                .SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
+            return Live().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
         }
 
         static void StartOnce(MonoBehaviour script)
@@ -617,7 +619,7 @@ namespace UnityEngine
 
         static void Physics(float dt)
         {
-            foreach (GameObject go in objects.Where(o => !o.prefab && o.activeInHierarchy).ToArray())
+            foreach (GameObject go in Live())
             {
                 Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb != null && !rb.isKinematic)
@@ -630,8 +632,7 @@ namespace UnityEngine
                 }
             }
 
-            Collider[] colliders = objects.Where(o => !o.prefab && o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
+            Collider[] colliders = Live().SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
             var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
             {
