@@ -4,6 +4,23 @@ using Xunit;
 public class DoorTests
 {
     [Fact]
+    public void TheLockedDoorOfS1HoldsAPlayerWithoutAKeyAndOpensForOneWithAKey()
+    {
+        World.Load("s1");
+        GameObject link = Inventory.linkItems.gameObject, key = World.One("Key");
+        key.transform.position = new Vector3(8, 9, 0);
+        Host.Frames(150, "right");
+        Assert.Equal(11.55f, link.transform.position.x, 2);
+        Assert.True(World.One("Tile_LOCK").GetComponent<LockDoor>().doorStatus());
+        key.transform.position = new Vector3(10, 5, 0);
+        Host.Frames(40, "left");
+        Host.Frames(100, "right");
+        Assert.False(World.One("Tile_LOCK").GetComponent<LockDoor>().doorStatus());
+        Assert.True(link.transform.position.x > 14);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void ALockedTwoPartDoorTakesAKeyAndOpensBothHalves()
     {
         GameObject door = null, left = null, right = null;
@@ -13,7 +30,8 @@ public class DoorTests
             art.updoorleft = Scenes.Art("upLeftOpen");
             art.updoorright = Scenes.Art("upRightOpen");
             door = Scenes.Make("Door", "Untagged", null, new Vector3(6.5f, 5, 0));
-            Scenes.Box(door, 2, 1, false);
+            // Its solid box stands half a tile behind the halves, so a player reaches their triggers.
+            Scenes.Box(door, 2, 1, false).center = new Vector3(0.5f, 0, 0);
             left = Scenes.Make("Tile_LOCK_LEFT", "Untagged", door, new Vector3(6, 5, 0));
             right = Scenes.Make("Tile_LOCK_RIGHT", "Untagged", door, new Vector3(7, 5, 0));
             Scenes.Look(left, "t_080_1");
@@ -78,7 +96,7 @@ public class DoorTests
     }
 
     [Fact]
-    public void APushableBlockMovesOneTileAfterHalfASecondOfPushingOnlyOnce()
+    public void APlayerWalkingIntoAPushableBlockMovesItOneTileAfterHalfASecondOnlyOnce()
     {
         GameObject block = null, door = null;
         GameObject link = World.Players(false, () =>
@@ -95,10 +113,9 @@ public class DoorTests
             Scenes.Box(side, 1, 1, true);
             side.AddComponent<pushBlockChecker>();
         });
-        link.GetComponent<ArrowKeyMovement>().movement_speed = 0;
-        link.transform.position = new Vector3(4.2f, 5, 0);
         Host.Frames(30, "right");
         Assert.Equal(new Vector3(5, 5, 0), block.transform.position);
+        Assert.Equal(4.05f, link.transform.position.x, 3);
         block.GetComponent<PushableBlock>().pushAable = true;
         Host.Frames(20, "right");
         Assert.Equal(new Vector3(5, 5, 0), block.transform.position);
@@ -106,10 +123,9 @@ public class DoorTests
         Assert.True(new Vector3(6, 5, 0) == block.transform.position);
         Assert.False(block.transform.Find("blocker").gameObject.activeSelf);
         Assert.Equal("t_051", door.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Contains("secret", Host.sounds);
-        link.transform.position = new Vector3(5.2f, 5, 0);
         Host.Frames(100, "right");
         Assert.True(new Vector3(6, 5, 0) == block.transform.position);
+        Assert.Single(Host.sounds.FindAll(s => s == "secret"));
     }
 
     [Fact]

@@ -6,18 +6,10 @@ using Xunit;
 
 public class RaceTests
 {
-    static void Load(string scene)
-    {
-        World.Build(() => { });
-        Scenes.Register();
-        Host.LoadScene(scene);
-        Host.Frame();
-    }
-
     [Fact]
     public void FourStartsTheRaceWithTwentyRupeesEachAndThreeGoesBack()
     {
-        Load("s1");
+        World.Load("s1");
         Host.Frame("4");
         Host.Frame();
         Assert.Equal("customLevelCopy", SceneManager.GetActiveScene().name);
@@ -36,7 +28,7 @@ public class RaceTests
     [Fact]
     public void AHitScattersRupeesAndTheRaceEndsOverFiftyOrAtZeroThenReloads()
     {
-        Load("customLevelCopy");
+        World.Load("customLevelCopy");
         Inventory.link2Items.GetComponent<Health>().changeHealth(-2, Vector3.zero);
         Assert.Equal(18, Inventory.link2Items.GetRupees());
         Assert.Equal("X 18/50", RupeeDisplayer.rupeeUI_2.GetComponent<Text>().text);
@@ -64,7 +56,7 @@ public class RaceTests
     [Fact]
     public void TheCustomRoomSpawnsWavesEveryTenToTwentyFourSecondsUpToItsCapAndMarksABoss()
     {
-        Load("customLevelCopy");
+        World.Load("customLevelCopy");
         Transform room = GameManager.gm.roomCustom.transform;
         Inventory.linkItems.GetComponent<Health>().invincibility = true;
         Inventory.link2Items.GetComponent<Health>().invincibility = true;

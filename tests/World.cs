@@ -19,6 +19,15 @@ public static class World
         Host.Build(builder);
     }
 
+    // A scene of the start's, loaded and run for one frame.
+    public static void Load(string scene)
+    {
+        Build(() => { });
+        Scenes.Register();
+        Host.LoadScene(scene);
+        Host.Frame();
+    }
+
     // Player 1 at (4, 5) with the GameManager, the HUD and the camera; the players of a two-player
     // world are returned as Inventory.linkItems and Inventory.link2Items.
     public static GameObject Players(bool twoPlayers = false, Action more = null)

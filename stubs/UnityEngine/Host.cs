@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: the host's part, what the engine does around the scripts. It builds
 // scenes, wakes and starts scripts, runs frames with a fixed step (keys, plain box physics with
-// trigger and collision messages, coroutines, Invoke, destroys, scene loads), plays animation clip
-// events and records sounds and script exceptions. Written from what the scripts need; not Unity's code.
+// trigger and collision messages, where a body with a solid box stops against other solid boxes,
+// coroutines, Invoke, destroys, scene loads), plays animation clip events and records sounds and
+// script exceptions. Written from what the scripts need; not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,6 +30,8 @@ namespace UnityEngine
         }
 
         const double Epsilon = 1e-6;
+        // Solid boxes this close touch: a body stops there, and the pair is in contact.
+        const float Touch = 1e-3f;
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -628,6 +631,18 @@ namespace UnityEngine
                     if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) move.x = 0;
                     if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) move.y = 0;
                     if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) move.z = 0;
+                    Collider own = go.GetComponent<Collider>();
+                    if (own != null && own.enabled && !own.isTrigger)
+                    {
+                        // A solid body stops against other objects' solid boxes, one axis at a time.
+                        Collider[] solids = Live().SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger && Body(c) != rb).ToArray();
+                        float x = Allowed(own, solids, 0, move.x);
+                        if (x != move.x) rb.velocity.x = 0;
+                        go.transform.position += new Vector3(x, 0, 0);
+                        float y = Allowed(own, solids, 1, move.y);
+                        if (y != move.y) rb.velocity.y = 0;
+                        move = new Vector3(0, y, move.z);
+                    }
                     go.transform.position += move;
                 }
             }
@@ -644,7 +659,7 @@ namespace UnityEngine
                     bool interacts = trigger
                         ? bodyA != null || bodyB != null
                         : (bodyA != null && !bodyA.isKinematic) || (bodyB != null && !bodyB.isKinematic);
-                    if (!interacts || (bodyA != null && bodyA == bodyB) || !Overlap(a, b))
+                    if (!interacts || (bodyA != null && bodyA == bodyB) || !Overlap(a, b, trigger ? 0 : Touch))
                     {
                         continue;
                     }
@@ -664,12 +679,47 @@ namespace UnityEngine
 
         static bool Live(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
 
-        static bool Overlap(Collider a, Collider b)
+        // Boxes overlap, or for slack > 0 come within slack of each other (solid boxes touching are in contact).
+        static bool Overlap(Collider a, Collider b, float slack)
         {
             Vector3 minA, maxA, minB, maxB;
             Bounds(a, out minA, out maxA);
             Bounds(b, out minB, out maxB);
-            return minA.x < maxB.x && minB.x < maxA.x && minA.y < maxB.y && minB.y < maxA.y && minA.z < maxB.z && minB.z < maxA.z;
+            for (int k = 0; k < 3; k++)
+            {
+                if (!(Axis(minA, k) < Axis(maxB, k) + slack && Axis(minB, k) < Axis(maxA, k) + slack))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        static float Axis(Vector3 v, int k) { return k == 0 ? v.x : k == 1 ? v.y : v.z; }
+
+        // How far the box may go along the axis before it meets one of the solids lying across its way.
+        static float Allowed(Collider self, Collider[] solids, int axis, float step)
+        {
+            Vector3 min, max, otherMin, otherMax;
+            Bounds(self, out min, out max);
+            foreach (Collider other in solids)
+            {
+                Bounds(other, out otherMin, out otherMax);
+                bool across = true;
+                for (int k = 0; k < 3; k++)
+                {
+                    across &= k == axis || (Axis(min, k) < Axis(otherMax, k) - Touch && Axis(otherMin, k) < Axis(max, k) - Touch);
+                }
+                if (across && step > 0 && Axis(max, axis) <= Axis(otherMin, axis) + Touch)
+                {
+                    step = Math.Min(step, Math.Max(0, Axis(otherMin, axis) - Axis(max, axis)));
+                }
+                else if (across && step < 0 && Axis(min, axis) >= Axis(otherMax, axis) - Touch)
+                {
+                    step = Math.Max(step, Math.Min(0, Axis(otherMax, axis) - Axis(min, axis)));
+                }
+            }
+            return step;
         }
 
         static void Bounds(Collider c, out Vector3 min, out Vector3 max)
