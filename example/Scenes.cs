@@ -33,14 +33,15 @@ public static class Scenes
         Box(Make("blocker", "Untagged", door, new Vector3(12.5f, 5, 0)), 1, 1, false);
     }
 
-    // Two players racing for rupees in the custom room, which spawns enemy waves.
+    // Two players racing for rupees in the custom room, which spawns enemy waves. The room sits on the
+    // world origin: PlayerDrop keeps scattered rupees within ±roomRangeX/Y of it.
     static void BuildCustomLevel()
     {
         GameManager gm = Manager(true);
-        GameObject link = Player(true, new Vector3(4, 5, 0), true);
-        Player(false, new Vector3(12, 5, 0), true);
-        MainCamera(new Vector3(8, 6.5f, -10), link);
-        GameObject room = Make("CustomRoom", "Untagged", null, new Vector3(8, 5, 0));
+        GameObject link = Player(true, new Vector3(-4, 0, 0), true);
+        Player(false, new Vector3(4, 0, 0), true);
+        MainCamera(new Vector3(0, 1.5f, -10), link);
+        GameObject room = Make("CustomRoom", "Untagged", null, Vector3.zero);
         EnemyInstantiation spawner = room.AddComponent<EnemyInstantiation>();
         spawner.keesePrefab = Prefab(Foe("Keese", "Keese", null, Vector3.zero));
         spawner.gelPrefab = Prefab(Foe("Gel", "Gel", null, Vector3.zero));
@@ -352,6 +353,8 @@ public static class Scenes
         dragon.AddComponent<Damage>().isPlayer = false;
         dragon.AddComponent<KillOnAnimationEnd>();
         dragon.AddComponent<AnimationEvent>();
+        // Enemy's touch reads the facing from it; it moves nothing for a "Dragon".
+        dragon.AddComponent<EnemyMovement>();
         dragon.AddComponent<DragonMove>();
         dragon.AddComponent<shotDargonBall>().ball = DragonBalls();
         return dragon;

@@ -33,12 +33,13 @@ public class AnimationEvent : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Called from an animation event once the hit animation ends; switching to returning makes
-	/// Update home the object back to the thrower.
+	/// Called from an animation event once the hit animation ends; the outward flight stops and
+	/// switching to returning makes Update home the object back to the thrower.
 	/// </summary>
 	public void endHitAnimation()
 	{
 		GetComponent<Animator>().SetBool("hitEnemy", false);
+		GetComponent<Rigidbody>().velocity = Vector3.zero;
 		returning = true;
 	}
 

@@ -251,8 +251,8 @@ public class AttackingWeapon : MonoBehaviour {
 			{
 				shotOut ();
 			}
-			else if (GameManager.gm.linkFullHealth() 
-				&& GameManager.gm.getCurrentInstanceAmount (equipPosition, true) <= weaponInstanceLimit - 1) 
+			else if ((shotByPlayer1 ? GameManager.gm.linkFullHealth() : Inventory.link2Items.health.currentHealth == Inventory.link2Items.health.currentMaxHeart * Health.HEALTH_PER_HEART)
+				&& GameManager.gm.getCurrentInstanceAmount (equipPosition, shotByPlayer1) <= weaponInstanceLimit - 1) 
 			{//only shotByplayer pass this level of limtation
 				shotOut ();
 			}

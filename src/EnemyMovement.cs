@@ -1022,7 +1022,7 @@ public class EnemyMovement : MonoBehaviour
 
     /// <summary>
     /// Returns a faceDirection value. For a Keese it is taken from whichever velocity axis
-    /// dominates, with a tie going to the x axis. Any other tag, including Goriya, gets 0 (Down).
+    /// dominates, with a tie going to the x axis. Any other tag gets 0 (Down).
     /// </summary>
     public int getDir()
     {
@@ -1053,7 +1053,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
         }
-        else if (gameObject.tag == "Stalfos")
+        else if (gameObject.tag == "Stalfos" || gameObject.tag == "Goriya")
         {
             return stalfoDir;
         }

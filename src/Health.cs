@@ -47,7 +47,7 @@ public class Health : MonoBehaviour
         died = false;
         invincibility = false;
         animator = GetComponent<Animator>();
-        if (!notPlayer)
+        if (!notPlayer && isPlayer1)
         {
             GameManager.gm.linkHealth = currentHealth;
             GameManager.gm.linkMaxHealth = currentMaxHeart * HEALTH_PER_HEART;
@@ -198,7 +198,7 @@ public class Health : MonoBehaviour
         }
 
         Debug.Log("change current Health: " + amount.ToString());
-        if (!notPlayer)
+        if (!notPlayer && isPlayer1)
         {
             GameManager.gm.linkHealth = currentHealth;
         }
@@ -230,7 +230,7 @@ public class Health : MonoBehaviour
                 heartImages[i].enabled = true;
             }
         }
-        if (!notPlayer)
+        if (!notPlayer && isPlayer1)
         {
             GameManager.gm.linkMaxHealth = currentMaxHeart * HEALTH_PER_HEART;
         }

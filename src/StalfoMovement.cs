@@ -139,8 +139,9 @@ public class StalfoMovement : MonoBehaviour
         if (obj.tag == "CameraBound")
         {
             isSeen = true;
-            // The first retarget comes 0.1 s after being seen.
+            // The first retarget comes 0.1 s after being seen; until then it stays where it is.
             nextSetEndPosition = Time.time + 0.1f;
+            endPosition = transform.position;
             rb.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
         }
     }

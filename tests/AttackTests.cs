@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -39,6 +40,27 @@ public class AttackTests
         Host.Frames(10);
         Assert.Empty(World.All("Sword(Clone)"));
         Assert.Equal(0, GameManager.gm.getCurrentInstanceAmount(0));
+    }
+
+    [Fact]
+    public void InTheRaceEachPlayersSwordFliesAtThatPlayersOwnFullHealth()
+    {
+        World.Players(true);
+        Host.Frame();
+        Health first = Inventory.linkItems.health, second = Inventory.link2Items.health;
+        string Flying() => string.Join(",", World.All("Sword(Clone)").Where(s => s.GetComponent<Rigidbody>().velocity.magnitude > 0).Select(s => s.GetComponent<AttackingWeapon>().shotByPlayer1 ? "1" : "2"));
+        second.changeHealth(-1, Vector3.zero);
+        Host.Frames(60);
+        Host.Frame("x", "]");
+        Host.Frames(15);
+        Assert.Equal("1", Flying());
+        Host.Frames(60);
+        first.changeHealth(-1, Vector3.zero);
+        second.changeHealth(1, Vector3.zero);
+        Host.Frames(60);
+        Host.Frame("x", "]");
+        Host.Frames(15);
+        Assert.Equal("2", Flying());
     }
 
     [Fact]

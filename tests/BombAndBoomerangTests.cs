@@ -41,7 +41,8 @@ public class BombAndBoomerangTests
         GameObject thrown = World.One("Boomerang(Clone)");
         Assert.Equal(1, link.GetComponent<Inventory>().GetRupees());
         Assert.True(thrown.GetComponent<AnimationEvent>().returning);
-        Host.Frames(120);
+        // It homes at returnSpeed, so it catches a thrower walking away.
+        Host.Frames(120, "left");
         Assert.Empty(World.All("Boomerang(Clone)"));
         Assert.Equal(0, GameManager.gm.getCurrentInstanceAmount(1));
         Assert.Empty(Host.errors);
@@ -56,11 +57,11 @@ public class BombAndBoomerangTests
         link.GetComponent<Attack>().equipMyWeapon(Scenes.Weapon("Boomerang"), false);
         Host.Frames(2, "right");
         Host.Frame("z");
+        GameObject thrown = World.One("Boomerang(Clone)");
+        thrown.GetComponent<AnimationEvent>().returnTarget = Inventory.link2Items.gameObject;
         Host.Frames(20);
         Assert.Equal(1, foe.GetComponent<Health>().currentHealth);
-        GameObject thrown = World.One("Boomerang(Clone)");
         Assert.True(thrown.GetComponent<AnimationEvent>().returning);
-        thrown.GetComponent<AnimationEvent>().returnTarget = Inventory.link2Items.gameObject;
         Host.Frames(100);
         Assert.Equal(Inventory.link2Items.transform.position, thrown.transform.position);
         Assert.True(thrown != null);

@@ -29,6 +29,15 @@ public class DragonTests
     }
 
     [Fact]
+    public void TouchingTheDragonHurtsThePlayer()
+    {
+        GameObject link = World.Players(false, () => Scenes.Dragon(null, new Vector3(6, 5, 0)).GetComponent<DragonMove>().speed = 0);
+        Host.Frames(15, "right");
+        Assert.Equal(5, link.GetComponent<Health>().currentHealth);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void InTheCustomLevelTheAimIsRandomAndBallsHurtThePlayer()
     {
         GameObject dragon = null;

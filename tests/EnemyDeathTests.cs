@@ -4,11 +4,13 @@ using Xunit;
 
 public class EnemyDeathTests
 {
-    [Fact]
-    public void TouchingAnEnemyHurtsThePlayerAlongTheEnemysFacing()
+    [Theory]
+    [InlineData("Stalfos")]
+    [InlineData("Goriya")]
+    public void TouchingAnEnemyHurtsThePlayerAlongTheEnemysFacing(string kind)
     {
         GameObject foe = null;
-        GameObject link = World.Players(false, () => foe = Scenes.Foe("Stalfos", "Stalfos", null, new Vector3(6, 5, 0)));
+        GameObject link = World.Players(false, () => foe = Scenes.Foe(kind, kind, null, new Vector3(6, 5, 0)));
         foe.GetComponent<EnemyMovement>().move = false;
         Host.Frame();
         foe.GetComponent<EnemyMovement>().stalfoDir = 1;

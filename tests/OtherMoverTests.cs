@@ -43,7 +43,9 @@ public class OtherMoverTests
         Host.Frames(50);
         Assert.Equal(new Vector3(30, 9, 0), chaser.transform.position);
         chaser.transform.position = new Vector3(12, 7, 0);
-        Host.Frames(300);
+        Host.Frames(5);
+        Assert.Equal(new Vector3(12, 7, 0), chaser.transform.position);
+        Host.Frames(295);
         Assert.True(Mathf.Abs(chaser.transform.position.x - 4) < 0.01f || Mathf.Abs(chaser.transform.position.y - 5) < 0.01f);
         Assert.True(Vector3.Distance(chaser.transform.position, link.transform.position) < 8.9f);
     }

@@ -29,10 +29,15 @@ public class RaceTests
     public void AHitScattersRupeesAndTheRaceEndsOverFiftyOrAtZeroThenReloads()
     {
         World.Load("customLevelCopy");
-        Inventory.link2Items.GetComponent<Health>().changeHealth(-2, Vector3.zero);
-        Assert.Equal(18, Inventory.link2Items.GetRupees());
-        Assert.Equal("X 18/50", RupeeDisplayer.rupeeUI_2.GetComponent<Text>().text);
-        Assert.Equal(2, World.All("Rupee(Clone)").Length);
+        Transform second = Inventory.link2Items.transform;
+        second.GetComponent<Health>().changeHealth(-5, Vector3.zero);
+        Assert.Equal(15, Inventory.link2Items.GetRupees());
+        Assert.Equal("X 15/50", RupeeDisplayer.rupeeUI_2.GetComponent<Text>().text);
+        // In the room's middle the rupees land up to two tiles around the player, on both sides.
+        GameObject[] scattered = World.All("Rupee(Clone)");
+        Assert.Equal(5, scattered.Length);
+        Assert.Contains(scattered, r => r.transform.position.y > second.position.y);
+        Assert.Contains(scattered, r => r.transform.position.y < second.position.y);
         GameObject room = GameManager.gm.roomCustom;
         Inventory.linkItems.AddRupees(31);
         Host.Frames(2);
