@@ -622,7 +622,9 @@ namespace UnityEngine
 
         static void Physics(float dt)
         {
-            foreach (GameObject go in Live())
+            GameObject[] live = Live();
+            Collider[] colliders = live.SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
+            foreach (GameObject go in live)
             {
                 Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb != null && !rb.isKinematic)
@@ -635,7 +637,7 @@ namespace UnityEngine
                     if (own != null && own.enabled && !own.isTrigger)
                     {
                         // A solid body stops against other objects' solid boxes, one axis at a time.
-                        Collider[] solids = Live().SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger && Body(c) != rb).ToArray();
+                        Collider[] solids = colliders.Where(c => !c.isTrigger && Body(c) != rb).ToArray();
                         float x = Allowed(own, solids, 0, move.x);
                         if (x != move.x) rb.velocity.x = 0;
                         go.transform.position += new Vector3(x, 0, 0);
@@ -647,7 +649,6 @@ namespace UnityEngine
                 }
             }
 
-            Collider[] colliders = Live().SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
             var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
             {
@@ -685,14 +686,13 @@ namespace UnityEngine
             Vector3 minA, maxA, minB, maxB;
             Bounds(a, out minA, out maxA);
             Bounds(b, out minB, out maxB);
-            for (int k = 0; k < 3; k++)
-            {
-                if (!(Axis(minA, k) < Axis(maxB, k) + slack && Axis(minB, k) < Axis(maxA, k) + slack))
-                {
-                    return false;
-                }
-            }
-            return true;
+            return Within(minA, maxA, minB, maxB, 0, slack) && Within(minA, maxA, minB, maxB, 1, slack) && Within(minA, maxA, minB, maxB, 2, slack);
+        }
+
+        // The two boxes' spans on axis k overlap, widened by slack (or narrowed, for slack < 0).
+        static bool Within(Vector3 minA, Vector3 maxA, Vector3 minB, Vector3 maxB, int k, float slack)
+        {
+            return Axis(minA, k) < Axis(maxB, k) + slack && Axis(minB, k) < Axis(maxA, k) + slack;
         }
 
         static float Axis(Vector3 v, int k) { return k == 0 ? v.x : k == 1 ? v.y : v.z; }
@@ -708,7 +708,7 @@ namespace UnityEngine
                 bool across = true;
                 for (int k = 0; k < 3; k++)
                 {
-                    across &= k == axis || (Axis(min, k) < Axis(otherMax, k) - Touch && Axis(otherMin, k) < Axis(max, k) - Touch);
+                    across &= k == axis || Within(min, max, otherMin, otherMax, k, -Touch);
                 }
                 if (across && step > 0 && Axis(max, axis) <= Axis(otherMin, axis) + Touch)
                 {
