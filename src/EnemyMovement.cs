@@ -626,6 +626,11 @@ public class EnemyMovement : MonoBehaviour
                 while(walkableDir[index] != (int)faceDirection.Left && walkableDir[index] != (int)faceDirection.Down)
                 {
                     index = Random.Range(0, walkableDir.Count);
+                    counter++;
+                    if (counter > 4)
+                    {
+                        break;
+                    }
                 }
                 stalfoDir = walkableDir[index];
                 if (stalfoDir == 0)
@@ -658,6 +663,11 @@ public class EnemyMovement : MonoBehaviour
                 while (walkableDir[index] != (int)faceDirection.Right && walkableDir[index] != (int)faceDirection.Down)
                 {
                     index = Random.Range(0, walkableDir.Count);
+                    counter++;
+                    if (counter > 4)
+                    {
+                        break;
+                    }
                 }
 
                 stalfoDir = walkableDir[index];

@@ -56,8 +56,7 @@ public class GameManager : MonoBehaviour
 
     void Awake()
     {
-        // First instance becomes gm; a later duplicate destroys its own GameObject, yet gm is
-        // still reassigned to it, so gm ends up pointing at the destroyed copy.
+        // First instance becomes gm; a later duplicate destroys its own GameObject and gm stays.
         if (gm == null)
         {
             gm = this;
@@ -65,7 +64,6 @@ public class GameManager : MonoBehaviour
         else if (gm != this)
         {
             Destroy(gameObject);
-            gm = this;
         }
     }
 

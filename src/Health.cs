@@ -223,7 +223,7 @@ public class Health : MonoBehaviour
         }
         Debug.Log("addHeart" + amount.ToString());
 
-        if (!notPlayer)
+        if (!notPlayer && !GameManager.gm.multiPlayer)
         {
             for (int i = temp; i < currentMaxHeart; i++)
             {

@@ -34,7 +34,7 @@ public class Inventory : MonoBehaviour
         // Needs a Health on the same object; Awake runs before other Starts, so the statics are
         // ready for GameManager.
         health = GetComponent<Health>();
-        if (health.isPlayer1)
+        if (!health.notPlayer && health.isPlayer1)
         {
             linkItems = this;
         }
@@ -102,7 +102,7 @@ public class Inventory : MonoBehaviour
     {
         rupee_count += num_rupees;
         // Player 1 is checked first; enemy inventories fall through without UI updates.
-        if (health.isPlayer1)
+        if (!health.notPlayer && health.isPlayer1)
         {
             RupeeDisplayer.rupeeUI.updateRupeeUI(rupee_count);
         }
@@ -122,7 +122,7 @@ public class Inventory : MonoBehaviour
     public void AddKeys(int num_keys)
     {
         key_count += num_keys;
-        if (health.isPlayer1)
+        if (!health.notPlayer && health.isPlayer1)
         {
             KeyDisplay.keyUI.updateKeyUI(key_count);
         }
@@ -146,7 +146,7 @@ public class Inventory : MonoBehaviour
     public void addBombs(int num_bombs)
     {
         bomb_count += num_bombs;
-        if (health.isPlayer1)
+        if (!health.notPlayer && health.isPlayer1)
         {
             Debug.Log("Link1 pick bomb");
             BombDisplay.bombUI.updateBombUI(bomb_count);

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,19 @@ public class EnemyKindsTests
             Host.Frame();
             Assert.True(stalfos.transform.localPosition.x > -6.1f);
             Assert.True(Mathf.Abs(stalfos.transform.localPosition.y) < 3.1f);
+        }
+    }
+
+    [Fact]
+    public void AStalfosInAnUpperCornerWithBothWaysOutBlockedDoesNotHangTheGame()
+    {
+        foreach (int side in new[] { 1, -1 })
+        {
+            InRoom("Stalfos", new Vector3(6 * side, 3.5f, 0));
+            Block(new Vector3(8 + 5 * side, 8.5f, 0));
+            Block(new Vector3(8 + 6 * side, 7.5f, 0));
+            Assert.True(Task.Run(() => Host.Frames(5)).Wait(5000), "the game hung");
+            Assert.Empty(Host.errors);
         }
     }
 

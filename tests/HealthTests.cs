@@ -36,6 +36,21 @@ public class HealthTests
     }
 
     [Fact]
+    public void AnEnemysInventoryIsNotPlayerOnesAndLeavesTheHudAlone()
+    {
+        Inventory enemy = null;
+        GameObject link = World.Players(false, () => enemy = Scenes.Foe("Stalfos", "Stalfos", null, new Vector3(10, 8, 0)).AddComponent<Inventory>());
+        Host.Frame();
+        enemy.AddRupees(3);
+        enemy.AddKeys(2);
+        enemy.addBombs(1);
+        Assert.Same(link.GetComponent<Inventory>(), Inventory.linkItems);
+        Assert.Equal("X 0", RupeeDisplayer.rupeeUI.GetComponent<Text>().text);
+        Assert.Equal("X 0", KeyDisplay.keyUI.keyText.text);
+        Assert.Equal("X 0", BombDisplay.bombUI.bombText.text);
+    }
+
+    [Fact]
     public void DamageKnocksBackWithInputOffAndThePlayerInvincibleForKnockTime()
     {
         GameObject link = World.Players();

@@ -33,6 +33,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASecondGameManagerGoesAndTheFirstStaysInCharge()
+    {
+        World.Players(false, () => Scenes.Manager(false));
+        Host.Frames(2);
+        Assert.Same(World.One("GameManager").GetComponent<GameManager>(), GameManager.gm);
+        Host.Frame("left shift");
+        Assert.True(GameManager.gm.gamePaused);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void MenuMovesItsFrameWithWrapAroundAndZEquipsTheFramedItemIntoB()
     {
         GameObject link = PlayerWithTwoItems();

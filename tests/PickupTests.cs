@@ -53,6 +53,17 @@ public class PickupTests
     }
 
     [Fact]
+    public void InTheRacePlayerTwoWithNoHeartBarTakesAHeartContainer()
+    {
+        World.Players(true, () => Item("Container", "dropHeartContainer", 13));
+        Host.Frames(25, ";");
+        Health health = Inventory.link2Items.GetComponent<Health>();
+        Assert.Equal(4, health.currentMaxHeart);
+        Assert.Equal(8, health.currentHealth);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void ASwordIsRaisedForOneAndAHalfSecondsThenEquippedInA()
     {
         GameObject sword = null;
