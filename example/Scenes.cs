@@ -253,7 +253,8 @@ public static class Scenes
             attacking.returnAsDestroy = true;
             attacking.hasMaxDisance = true;
             attacking.maxRangeDistance = 5;
-            weapon.AddComponent<Animator>();
+            // Its hit clip ends by turning it back.
+            Host.AddClipEvent(weapon.AddComponent<Animator>(), "hitEnemy", "endHitAnimation", 0.1f);
             weapon.AddComponent<AnimationEvent>();
             weapon.AddComponent<BoomerangCollector>();
         }

@@ -218,12 +218,12 @@ public class AttackingWeapon : MonoBehaviour {
 				other.GetComponent<ArrowKeyMovement>().stopMoveForSecond(1f);
 			}
 			hitted = true;
-			selfDestory();
+			selfDestory(0f, hitted);
 		}else if (shotByEnemy && other.gameObject.CompareTag("Player") && Destroying == false) {
 			other.gameObject.GetComponent<Health> ().changeHealth (-damage, new Vector3 ());
 			Destroying = true;
 			hitted = true;
-			selfDestory ();
+			selfDestory (0f, hitted);
 		}
 	}
 	

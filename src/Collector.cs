@@ -231,7 +231,7 @@ public class Collector : MonoBehaviour
             {
                 inventory.AddKeys(1);
             }
-            playClip(restoreHeartPickUp);
+            playClip(item_jingle);
             Destroy(object_collied_with);
         }
 

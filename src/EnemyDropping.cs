@@ -71,40 +71,37 @@ public class EnemyDropping : MonoBehaviour
                     // 체력의 2배 만큼 루피를 드랍
                     for (int number = health.initHealth * 2; number > 0; number--)
                     {
-                        // int Random.Range excludes its upper bound, so each offset is only -1 or
-                        // 0, and Range(0,1) always gives 0.
+                        // int Random.Range excludes its upper bound, so each offset is -1, 0 or 1.
                         int a, b;  // 랜덤 오프셋 값 (X, Y 좌표에 적용)
 
                         // X축 방의 끝에 있으면 한쪽으로만 오프셋 설정
                         if (transform.localPosition.x <= -roomRangeX)
                         {
-                            // At the left wall, x never moves, which keeps coins from spawning
-                            // past the wall.
-                            a = Random.Range(0, 1);  // 왼쪽 끝에 있으면 오른쪽으로만 이동
+                            // At the left wall, x never moves left, which keeps coins from
+                            // spawning past the wall.
+                            a = Random.Range(0, 2);  // 왼쪽 끝에 있으면 오른쪽으로만 이동
                         }
                         else if (transform.localPosition.x >= +roomRangeX)
                         {
-                            // At the right wall, this always returns -1.
-                            a = Random.Range(-1, 0);  // 오른쪽 끝에 있으면 왼쪽으로만 이동
+                            a = Random.Range(-1, 1);  // 오른쪽 끝에 있으면 왼쪽으로만 이동
                         }
                         else
                         {
-                            // Away from the walls, the offset is -1 or 0, never +1.
-                            a = Random.Range(-1, 1);  // 그 외에는 좌우로 랜덤하게 이동
+                            a = Random.Range(-1, 2);  // 그 외에는 좌우로 랜덤하게 이동
                         }
 
                         // Y축 방의 끝에 있으면 한쪽으로만 오프셋 설정
                         if (transform.localPosition.y <= -roomRangeY)
                         {
-                            b = Random.Range(0, 1);  // 아래쪽 끝에 있으면 위로만 이동
+                            b = Random.Range(0, 2);  // 아래쪽 끝에 있으면 위로만 이동
                         }
                         else if (transform.localPosition.y >= +roomRangeY)
                         {
-                            b = Random.Range(-1, 0);  // 위쪽 끝에 있으면 아래로만 이동
+                            b = Random.Range(-1, 1);  // 위쪽 끝에 있으면 아래로만 이동
                         }
                         else
                         {
-                            b = Random.Range(-1, 1);  // 그 외에는 위아래로 랜덤하게 이동
+                            b = Random.Range(-1, 2);  // 그 외에는 위아래로 랜덤하게 이동
                         }
 
                         // 루피가 드랍될 위치 (적의 위치 + X, Y 오프셋)

@@ -803,7 +803,7 @@ public class EnemyMovement : MonoBehaviour
         GameObject downCollider = transform.Find("Collider_Down").gameObject;
         bool downCollide = downCollider.GetComponent<CollideDetect>().downCollide;
 
-        while (exitCondition == false)
+        while (exitCondition == false && probList.Count > 0)
         {
             int prob = Random.Range(0, probList.Count);
             // This is reset from gelDir on each attempt, because gelDir only changes once a hop is

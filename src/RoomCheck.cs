@@ -82,8 +82,9 @@ public class RoomCheck : MonoBehaviour
     {
         if (other.gameObject.tag == "CameraBound")
         {
-            // When the camera bound leaves, the room's enemies are hidden again. Destroyed ones
-            // stay gone.
+            // When the camera bound leaves, the room's enemies are hidden again and a pending
+            // spawn is called off. Destroyed ones stay gone.
+            StopAllCoroutines();
             for (int i = 0; i < this.transform.childCount; i++)
             {
                 GameObject child = this.transform.GetChild(i).gameObject;

@@ -88,7 +88,7 @@ public class StalfoMovement : MonoBehaviour
             else
             {
                 endPosition = new Vector3(transform.position.x + horizontalDiff, transform.position.y, transform.position.z);
-                if (dir == 2 || dir == 3)
+                if (dir == 0 || dir == 1)
                 {
                     gridMoveCorrection(true);
                 }

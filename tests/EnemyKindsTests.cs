@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -49,14 +50,14 @@ public class EnemyKindsTests
     }
 
     [Fact]
-    public void AStalfosInAnUpperCornerWithBothWaysOutBlockedDoesNotHangTheGame()
+    public async Task AStalfosInAnUpperCornerWithBothWaysOutBlockedDoesNotHangTheGame()
     {
         foreach (int side in new[] { 1, -1 })
         {
             InRoom("Stalfos", new Vector3(6 * side, 3.5f, 0));
             Block(new Vector3(8 + 5 * side, 8.5f, 0));
             Block(new Vector3(8 + 6 * side, 7.5f, 0));
-            Assert.True(Task.Run(() => Host.Frames(5)).Wait(5000), "the game hung");
+            await Task.Run(() => Host.Frames(5)).WaitAsync(TimeSpan.FromSeconds(5));
             Assert.Empty(Host.errors);
         }
     }

@@ -28,7 +28,7 @@ public class PickupTests
         Assert.Equal(1, inventory.GetKeys());
         Assert.Equal("BombWeapon", link.GetComponent<Attack>().prefabB.name);
         Assert.Equal(1, inventory.itemsSize);
-        Assert.Equal(new[] { "rupee", "itemJingle", "heartPickUp", "itemJingle" }, Host.sounds.ToArray());
+        Assert.Equal(new[] { "rupee", "itemJingle", "itemJingle", "itemJingle" }, Host.sounds.ToArray());
         Assert.Empty(Host.errors);
     }
 

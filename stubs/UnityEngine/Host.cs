@@ -573,6 +573,11 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            coroutines.RemoveAll(c => ReferenceEquals(c.owner, owner));
+        }
+
         // Runs the routine to its next yield; false when it ended or threw.
         static bool Step(Coroutine c)
         {

@@ -161,6 +161,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { Host.StopCoroutines(this); }
+
         // Calls the named method after the delay in scaled time; dropped if this script is destroyed.
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
     }
