@@ -146,24 +146,23 @@ public class AttackingWeapon : MonoBehaviour {
 				int horSign = 0;
 				if(Input.GetKey("o"))
 				{
-					// For player 2, o and l set the vertical sign and k and ; set the horizontal
-					// one, even though the variables are named the other way round.
-					horSign = 1;
+					// For player 2, o and l set the vertical sign and k and ; the horizontal one.
+					verSign = 1;
 				}
 				if(Input.GetKey("l"))
 				{
-					horSign = -1;
+					verSign = -1;
 				}
 				if(Input.GetKey("k"))
 				{
-					 verSign = -1;
+					 horSign = -1;
 				}
 				if(Input.GetKey(";"))
 				{
-					  verSign = 1;
+					  horSign = 1;
 				}
-				rb.velocity = new Vector3(v * (verSign / Mathf.Abs(verSign)), 
-				v * (horSign / Mathf.Abs(horSign)), rb.velocity.z);
+				rb.velocity = new Vector3(v * (horSign / Mathf.Abs(horSign)), 
+				v * (verSign / Mathf.Abs(verSign)), rb.velocity.z);
 			}
 			else
 			{

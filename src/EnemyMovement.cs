@@ -313,7 +313,7 @@ public class EnemyMovement : MonoBehaviour
         bool upCollide = upCollider.GetComponent<CollideDetect>().upCollide;
 
         GameObject downCollider = transform.Find("Collider_Down").gameObject;
-        bool downCollider1 = downCollider.GetComponent<CollideDetect>().downCollide;
+        bool downCollide = downCollider.GetComponent<CollideDetect>().downCollide;
 
         //find a walkable direction
         while (canWalk == false && walkableDir.Count != 0)
@@ -323,7 +323,7 @@ public class EnemyMovement : MonoBehaviour
             stalfoDir = walkableDir[index];
 
             
-            if(stalfoDir == 0 && downCollider1==false)
+            if(stalfoDir == 0 && downCollide==false)
             {
                 
                 //go dow
@@ -429,7 +429,7 @@ public class EnemyMovement : MonoBehaviour
         bool rightCollide = rightCollider.GetComponent<CollideDetect>().rightCollide;
 
         GameObject upCollider = transform.Find("Collider_Up").gameObject;
-        bool upCollider1 = upCollider.GetComponent<CollideDetect>().upCollide;
+        bool upCollide = upCollider.GetComponent<CollideDetect>().upCollide;
 
         GameObject downCollider = transform.Find("Collider_Down").gameObject;
         bool downCollide = downCollider.GetComponent<CollideDetect>().downCollide;
@@ -455,7 +455,7 @@ public class EnemyMovement : MonoBehaviour
             walkableDir.Remove((int)faceDirection.Right);
             walkableDir.Add((int)faceDirection.Right);
         }
-        if (upCollider1)
+        if (upCollide)
         {
             //up blocked, remove up item from list
             walkableDir.Remove((int)faceDirection.Up);
@@ -1038,11 +1038,11 @@ public class EnemyMovement : MonoBehaviour
     {
         if (gameObject.tag == "Keese")
         {
-            float v = keeseVel.x;
-            float h = keeseVel.y;
-            if (Mathf.Abs(v) >= Mathf.Abs(h))
+            float h = keeseVel.x;
+            float v = keeseVel.y;
+            if (Mathf.Abs(h) >= Mathf.Abs(v))
             {
-                if (v < 0)
+                if (h < 0)
                 {
                     return 2;
                 }
@@ -1053,7 +1053,7 @@ public class EnemyMovement : MonoBehaviour
             }
             else
             {
-                if (h < 0)
+                if (v < 0)
                 {
                     return 0;
                 }

@@ -212,7 +212,7 @@ public class Health : MonoBehaviour
         {
             return;
         }
-        int temp = currentMaxHeart;
+        int oldMaxHeart = currentMaxHeart;
         if (currentMaxHeart + amount >= maxHeart)
         {
             currentMaxHeart = maxHeart;
@@ -225,7 +225,7 @@ public class Health : MonoBehaviour
 
         if (!notPlayer && !GameManager.gm.multiPlayer)
         {
-            for (int i = temp; i < currentMaxHeart; i++)
+            for (int i = oldMaxHeart; i < currentMaxHeart; i++)
             {
                 heartImages[i].enabled = true;
             }

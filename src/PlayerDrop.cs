@@ -26,8 +26,8 @@ public class PlayerDrop : MonoBehaviour
         // reaches 0, so at most the current rupee count is dropped.
         for(int i=0; i<num; i++)
         {
-            int rand1 = 0;
-            int rand2 = 0;
+            int xOffset = 0;
+            int yOffset = 0;
             if (this.GetComponent<Inventory>().GetRupees() <= 0)
             {
                 break;
@@ -37,43 +37,43 @@ public class PlayerDrop : MonoBehaviour
             // the right edge -2 or -1, so coins land back inside the room.
             if(this.transform.localPosition.x <= -roomRangeX)
             {
-                rand1 = UnityEngine.Random.Range(1, 3);
+                xOffset = UnityEngine.Random.Range(1, 3);
             }
             else if(this.transform.localPosition.x >= roomRangeX)
             {
-                rand1 = UnityEngine.Random.Range(-2, 0);
+                xOffset = UnityEngine.Random.Range(-2, 0);
             }
             else
             {
                 // This gives -2..2 with 0 bumped to 1, so 1 is twice as likely and a coin never
                 // lands on the player's own column.
-                rand1 = UnityEngine.Random.Range(-2, 3);
-                if(rand1 == 0)
+                xOffset = UnityEngine.Random.Range(-2, 3);
+                if(xOffset == 0)
                 {
-                    rand1++;
+                    xOffset++;
                 }
             }
 
             if (this.transform.localPosition.y <= -roomRangeY)
             {
-                rand2 = UnityEngine.Random.Range(1, 3);
+                yOffset = UnityEngine.Random.Range(1, 3);
             }
             else if (this.transform.localPosition.y >= roomRangeY)
             {
-                rand2 = UnityEngine.Random.Range(-2, 0);
+                yOffset = UnityEngine.Random.Range(-2, 0);
             }
             else
             {
                 // Same rule on Y. For example, at localPosition.y = 3.0 (>= 2.9) the offset is -2
                 // or -1.
-                rand2 = UnityEngine.Random.Range(-2, 3);
-                if(rand2 == 0)
+                yOffset = UnityEngine.Random.Range(-2, 3);
+                if(yOffset == 0)
                 {
-                    rand2++;
+                    yOffset++;
                 }
             }
 
-            Vector3 pos = new Vector3(this.transform.position.x + rand1, this.transform.position.y + rand2, 0);
+            Vector3 pos = new Vector3(this.transform.position.x + xOffset, this.transform.position.y + yOffset, 0);
             GameObject rupee = Instantiate(rupeePrefab, pos, Quaternion.identity);
             this.GetComponent<Inventory>().AddRupees(-1);
         }

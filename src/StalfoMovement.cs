@@ -16,10 +16,10 @@ public class StalfoMovement : MonoBehaviour
     {
         rb = GetComponent<Rigidbody>();
         // Find(...).gameObject throws if any of these four children is missing.
-        GameObject col1 = transform.Find("Collider_Left").gameObject;
-        GameObject col2 = transform.Find("Collider_Right").gameObject;
-        GameObject col3 = transform.Find("Collider_Up").gameObject;
-        GameObject col4 = transform.Find("Collider_Down").gameObject;
+        GameObject leftCollider = transform.Find("Collider_Left").gameObject;
+        GameObject rightCollider = transform.Find("Collider_Right").gameObject;
+        GameObject upCollider = transform.Find("Collider_Up").gameObject;
+        GameObject downCollider = transform.Find("Collider_Down").gameObject;
         // All movement is frozen until the enemy enters the camera bound, which frees X and Y.
         rb.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
     }
