@@ -228,7 +228,7 @@ public class ArrowKeyMovement : MonoBehaviour {
 	}
 
 	public Vector2 getFacingDirVector2(){
-		if ((int)faceDir == 0) {
+		if (faceDir == faceDirection.Down) {
 			return new Vector2 (0, -1);
 		} else if (faceDir == faceDirection.Up) {
 			return new Vector2 (0, 1);

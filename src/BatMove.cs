@@ -88,7 +88,7 @@ public class BatMove : MonoBehaviour {
 	
 	private void changeKeeseDir() {
 		keeseVel = Vector3.zero;
-		keeseVel = new Vector3 ((float)UnityEngine.Random.Range (-180, 180), (float)UnityEngine.Random.Range (-180, 180), 0);
+		keeseVel = new Vector3 (UnityEngine.Random.Range (-180, 180), UnityEngine.Random.Range (-180, 180), 0);
 		keeseVel.Normalize ();
 		rb.velocity = keeseVel * speed;
 	}

@@ -22,16 +22,15 @@ public class GoriyaAttack : MonoBehaviour
     public void attack(int dir)
     {
         Vector2 facingDirVector2 = getFacingDirVector2(dir);
-        GameObject arrow;
-        arrow = Instantiate<GameObject>(boomerang);
+        GameObject projectile = Instantiate(boomerang);
         // Spawned 0.8 units ahead in the facing direction so it starts clear of the thrower's own
         // collider.
-        arrow.transform.position = new Vector3(transform.position.x + facingDirVector2.x * 0.8f, transform.position.y + facingDirVector2.y * 0.8f, transform.position.z);
+        projectile.transform.position = new Vector3(transform.position.x + facingDirVector2.x * 0.8f, transform.position.y + facingDirVector2.y * 0.8f, transform.position.z);
         // The thrower is the return target, which is why the projectile returns to this enemy.
-        arrow.GetComponent<AnimationEvent>().returnTarget = this.gameObject;
-        arrow.GetComponent<AttackingWeapon>().setDirection(facingDirVector2);
-        arrow.GetComponent<AttackingWeapon>().shotByEnemy = true;
-        arrow.transform.parent = this.gameObject.transform;
+        projectile.GetComponent<AnimationEvent>().returnTarget = this.gameObject;
+        projectile.GetComponent<AttackingWeapon>().setDirection(facingDirVector2);
+        projectile.GetComponent<AttackingWeapon>().shotByEnemy = true;
+        projectile.transform.parent = this.gameObject.transform;
 
     }
 

@@ -35,6 +35,6 @@ public class KeyDisplay : MonoBehaviour
     // This function updates the key text UI element
     public void updateKeyUI(int keyNum)
     {
-        keyText.text = "X " + keyNum.ToString(); ;
+        keyText.text = "X " + keyNum.ToString();
     }
 }

@@ -74,7 +74,7 @@ public class PlayerDrop : MonoBehaviour
             }
 
             Vector3 pos = new Vector3(this.transform.position.x + xOffset, this.transform.position.y + yOffset, 0);
-            GameObject rupee = Instantiate(rupeePrefab, pos, Quaternion.identity);
+            Instantiate(rupeePrefab, pos, Quaternion.identity);
             this.GetComponent<Inventory>().AddRupees(-1);
         }
 

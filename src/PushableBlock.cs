@@ -64,7 +64,7 @@ public class PushableBlock : MonoBehaviour
             }
             if (endMoveClip != null)
             {
-                AudioSource.PlayClipAtPoint(endMoveClip, Camera.main.gameObject.transform.transform.position);
+                AudioSource.PlayClipAtPoint(endMoveClip, Camera.main.transform.position);
             }
         }
     }
