@@ -323,7 +323,7 @@ public class EnemyMovement : MonoBehaviour
             stalfoDir = walkableDir[index];
 
             
-            if(stalfoDir == 0 && downCollide==false)
+            if(stalfoDir == (int)faceDirection.Down && downCollide==false)
             {
                 
                 //go dow
@@ -336,7 +336,7 @@ public class EnemyMovement : MonoBehaviour
                     gridMoveCorrection(true);
                 }
             }
-            else if(stalfoDir == 1 && upCollide == false)
+            else if(stalfoDir == (int)faceDirection.Up && upCollide == false)
             {
                 //go up
                 canWalk = true;
@@ -348,7 +348,7 @@ public class EnemyMovement : MonoBehaviour
                     gridMoveCorrection(true);
                 }
             }
-            else if(stalfoDir == 2 && leftCollide == false)
+            else if(stalfoDir == (int)faceDirection.Left && leftCollide == false)
             {
                 //go left
                 canWalk = true;
@@ -360,7 +360,7 @@ public class EnemyMovement : MonoBehaviour
                     gridMoveCorrection(false);
                 }
             }
-            else if(stalfoDir == 3 && rightCollide == false)
+            else if(stalfoDir == (int)faceDirection.Right && rightCollide == false)
             {
                 //go right
                 canWalk = true;
@@ -498,7 +498,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
             stalfoDir = walkableDir[index];
-            if (stalfoDir == 0)
+            if (stalfoDir == (int)faceDirection.Down)
             {
                 stalfosVel = Vector3.down;
             }
@@ -527,7 +527,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
             stalfoDir = walkableDir[index];
-            if (stalfoDir == 2)
+            if (stalfoDir == (int)faceDirection.Left)
             {
                 stalfosVel = Vector3.left;
             }
@@ -559,7 +559,7 @@ public class EnemyMovement : MonoBehaviour
                     }
                 }
                 stalfoDir = walkableDir[index];
-                if (stalfoDir == 1)
+                if (stalfoDir == (int)faceDirection.Up)
                 {
                     stalfosVel = Vector3.up;
                     if (prevDir == (int)faceDirection.Left)
@@ -596,7 +596,7 @@ public class EnemyMovement : MonoBehaviour
                     }
                 }
                 stalfoDir = walkableDir[index];
-                if (stalfoDir == 1)
+                if (stalfoDir == (int)faceDirection.Up)
                 {
                     stalfosVel = Vector3.up;
                     if (prevDir == (int)faceDirection.Right)
@@ -633,7 +633,7 @@ public class EnemyMovement : MonoBehaviour
                     }
                 }
                 stalfoDir = walkableDir[index];
-                if (stalfoDir == 0)
+                if (stalfoDir == (int)faceDirection.Down)
                 {
                     stalfosVel = Vector3.down;
                     if (prevDir == (int)faceDirection.Right)
@@ -671,7 +671,7 @@ public class EnemyMovement : MonoBehaviour
                 }
 
                 stalfoDir = walkableDir[index];
-                if (stalfoDir == 0)
+                if (stalfoDir == (int)faceDirection.Down)
                 {
                     stalfosVel = Vector3.down;
                     if (prevDir == (int)faceDirection.Left)
@@ -814,21 +814,21 @@ public class EnemyMovement : MonoBehaviour
             if(probList[prob] == 5 || probList[prob] == 6 )
             {
                 //gelendpositionpoint turns away from prevdir
-                if(prevDir == 0)
+                if(prevDir == (int)faceDirection.Down)
                 {
-                    prevDir = 2;
+                    prevDir = (int)faceDirection.Left;
                 }
-                else if(prevDir == 1)
+                else if(prevDir == (int)faceDirection.Up)
                 {
-                    prevDir = 3;
+                    prevDir = (int)faceDirection.Right;
                 }
-                else if (prevDir == 2)
+                else if (prevDir == (int)faceDirection.Left)
                 {
-                    prevDir = 1;
+                    prevDir = (int)faceDirection.Up;
                 }
                 else
                 {
-                    prevDir = 0;
+                    prevDir = (int)faceDirection.Down;
                 }
                 //remove all the 5 and 6 elements from probList
                 for (int i = 0; i < probList.Count; )
@@ -847,21 +847,21 @@ public class EnemyMovement : MonoBehaviour
             else if (probList[prob] == 7 || probList[prob] == 8)
             {
                 //gelendpositionpoint turns the other way from prevdir
-                if (prevDir == 0)
+                if (prevDir == (int)faceDirection.Down)
                 {
-                    prevDir = 3;
+                    prevDir = (int)faceDirection.Right;
                 }
-                else if (prevDir == 1)
+                else if (prevDir == (int)faceDirection.Up)
                 {
-                    prevDir = 2;
+                    prevDir = (int)faceDirection.Left;
                 }
-                else if (prevDir == 2)
+                else if (prevDir == (int)faceDirection.Left)
                 {
-                    prevDir = 0;
+                    prevDir = (int)faceDirection.Down;
                 }
                 else
                 {
-                    prevDir = 1;
+                    prevDir = (int)faceDirection.Up;
                 }
                 //remove all the 7 and 8 elements from probList
                 for (int i = 0; i < probList.Count;)
@@ -879,21 +879,21 @@ public class EnemyMovement : MonoBehaviour
             else if (probList[prob] == 9 )
             {
                 //gelendpositionpoint goes in the opposite dir of prevdir
-                if (prevDir == 0)
+                if (prevDir == (int)faceDirection.Down)
                 {
-                    prevDir = 1;
+                    prevDir = (int)faceDirection.Up;
                 }
-                else if (prevDir == 1)
+                else if (prevDir == (int)faceDirection.Up)
                 {
-                    prevDir = 0;
+                    prevDir = (int)faceDirection.Down;
                 }
-                else if (prevDir == 2)
+                else if (prevDir == (int)faceDirection.Left)
                 {
-                    prevDir = 3;
+                    prevDir = (int)faceDirection.Right;
                 }
                 else
                 {
-                    prevDir = 2;
+                    prevDir = (int)faceDirection.Left;
                 }
                 //remove all the 9 elements from probList
                 for (int i = 0; i < probList.Count;)
@@ -924,7 +924,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
 
-            if (prevDir == 0)
+            if (prevDir == (int)faceDirection.Down)
             {
                 //down
                 //check if can go down
@@ -936,7 +936,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
 
-            if(prevDir == 1)
+            if(prevDir == (int)faceDirection.Up)
             {
                 //up
                 if (transform.localPosition.y + 1 <= roomRangeY && upCollide == false)//moving up wont leave boundary
@@ -947,7 +947,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
             
-            if(prevDir == 2)
+            if(prevDir == (int)faceDirection.Left)
             {
                 //left
                 if (transform.localPosition.x - 1 >= -roomRangeX && leftCollide == false)
@@ -958,7 +958,7 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
             
-            if(prevDir == 3)
+            if(prevDir == (int)faceDirection.Right)
             {
                 //right
                 if (transform.localPosition.x + 1 <= roomRangeX && rightCollide == false)
@@ -1044,22 +1044,22 @@ public class EnemyMovement : MonoBehaviour
             {
                 if (h < 0)
                 {
-                    return 2;
+                    return (int)faceDirection.Left;
                 }
                 else
                 {
-                    return 3;
+                    return (int)faceDirection.Right;
                 }
             }
             else
             {
                 if (v < 0)
                 {
-                    return 0;
+                    return (int)faceDirection.Down;
                 }
                 else
                 {
-                    return 1;
+                    return (int)faceDirection.Up;
                 }
             }
         }
@@ -1073,7 +1073,7 @@ public class EnemyMovement : MonoBehaviour
         }
         else
         {
-            return 0;
+            return (int)faceDirection.Down;
         }
     }
 

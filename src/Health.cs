@@ -103,16 +103,16 @@ public class Health : MonoBehaviour
 
             // Heart i covers health 2i-1..2i. With health 5, hearts 1-2 are full, heart 3 has diff
             // 1 (half) and heart 4 diff 3 (empty).
-            if (i * 2 <= currentHealth)
+            if (i * HEALTH_PER_HEART <= currentHealth)
             {
                 //full health, most common case
                 heartImages[i - 1].sprite = heartSprites[heartSprites.Length - 1];
             }
             else
             {
-                int healthDiff = i * 2 - currentHealth;
+                int healthDiff = i * HEALTH_PER_HEART - currentHealth;
                 Debug.Log("healthDiff: " + healthDiff.ToString());
-                if (healthDiff >= 2)
+                if (healthDiff >= HEALTH_PER_HEART)
                 {
                     // no health,dead
                     heartImages[i - 1].sprite = heartSprites[0];
@@ -120,7 +120,7 @@ public class Health : MonoBehaviour
                 else
                 {
                     //some health left, half a heart
-                    heartImages[i - 1].sprite = heartSprites[healthDiff % 2];
+                    heartImages[i - 1].sprite = heartSprites[healthDiff % HEALTH_PER_HEART];
                 }
             }
         }
