@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SmallJobTests
+public class SmallScriptTests
 {
     [Fact]
     public void CameraAudioLoopsTheBgmAndPlaysJinglesAndTheRupeeSound()
